@@ -68,6 +68,7 @@ namespace Winnovative.PDFSplit
                 }
 
                 string outBase = Path.Combine(Path.GetDirectoryName(outFile), Path.GetFileNameWithoutExtension(outFile));
+                string outExtension = Path.GetExtension(outFile);
                 int firstPage = startPage;
                 for (int part = 1; part <= maxParts && firstPage <= pageCount; ++part)
                 {
@@ -79,7 +80,7 @@ namespace Winnovative.PDFSplit
                         {
                             partDocument.AddPage(source.Pages[pageIndex]);
                         }
-                        partDocument.Save(outBase + "_" + part + Path.GetExtension(outFile));
+                        partDocument.Save(outBase + "_" + part + outExtension);
                     }
                     firstPage += partSize;
                 }
