@@ -1,10 +1,8 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using System.Windows.Markup;
 using PdfViewer4WinNet;
 
 namespace WPF_PdfViewerWinNetDemo
