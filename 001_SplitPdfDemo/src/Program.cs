@@ -181,8 +181,8 @@ namespace SplitPdfDemo
         private static void InvalidArguments()
         {
             Console.WriteLine("Usage: splitpdf.exe /pdf:source_pdf_file [/startpage:start_page_number] [/splitsize:split_page_count] [/repeatcount:repeat_count] /out:out_file");
-            Console.WriteLine(String.Format("By default it starts from the first page, the split size is 1 page and repeats to end."));
-            Console.WriteLine(String.Format("Example: splitpdf.exe /pdf:my_source_file.pdf /startpage:1 /splitsize:1 /out:SplitDocument.pdf"));
+            Console.WriteLine("By default it starts from the first page, the split size is 1 page and repeats to end.");
+            Console.WriteLine("Example: splitpdf.exe /pdf:my_source_file.pdf /startpage:1 /splitsize:1 /out:SplitDocument.pdf");
         }
 
 
